@@ -162,7 +162,7 @@ namespace RaldeNor
                     if (novaBuscaHorario <= DateTime.Now.AddSeconds(-DateTime.Now.Second))
                     {
                         // apartirDe is null on the first pass, which loads every schedule. Later
-                        // passes load only rows changed within the last 20 minutes.
+                        // passes reload every row, but only when one changed within the last 20 minutes.
                         horarioAlterados = BuscaHorarios(apartirDe);
                         if (horarioAlterados.Count > 0)
                         {
@@ -273,21 +273,12 @@ namespace RaldeNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        List<Horario> exporocessacaoTeste = horario.dataHoraNaoExecutado;
                         ExecutaHorario executaHorario = new ExecutaHorario();
+                        // Each missed slot runs once, in time order.
                         foreach (Horario consultaHorario in horario.dataHoraNaoExecutado.OrderBy(x => x.dataHora))
                         {
-                            foreach (Horario horarioParaComparacao in exporocessacaoTeste)
-                            {
-                                // A missed slot runs once for each list entry it differs from, and
-                                // the slot is compared against the list itself. The condition also
-                                // runs it whenever its day-of-month is below today's.
-                                if ((consultaHorario.dataHora != horarioParaComparacao.dataHora && consultaHorario.dataHora != horarioParaComparacao.dataHoraEmExecucao) || consultaHorario.dataHora.Day < DateTime.Now.Day)
-                                {
-                                    Horario clonedhorario = consultaHorario.DeepCopy();
-                                    executaHorario.Executar(clonedhorario, true);
-                                }
-                            }
+                            Horario clonedhorario = consultaHorario.DeepCopy();
+                            executaHorario.Executar(clonedhorario, true);
                         }
                         // Clearing the list after the replay stops the main loop from treating the
                         // schedule as having pending catch-up.
