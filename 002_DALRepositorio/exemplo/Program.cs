@@ -2,7 +2,6 @@ using System;
 using Dapper;
 using DAL.Repositorio;
 using DAL.Repositorio.Base;
-using Model.ImportacaoModelo;
 
 // Example of the library: stages an NF-e section, alters and reads it back, looks a product up
 // through a supplier's code, imports a delivery schedule and runs the tracker functions.
