@@ -19,6 +19,7 @@ namespace DAL.Repositorio.Base
     {
         protected ITransacao trx;
         private static readonly string tabela = "ixlanor." + Regex.Replace(typeof(T).Name, "(?<=[a-z])([A-Z])", "_$1").ToLower();
+        private static readonly PropertyInfo[] colunas = typeof(T).GetProperties();
         private static readonly PropertyInfo[] chaves = Entidade.propriedadesChave(typeof(T));
         private static readonly string condicaoChave = string.Join(" AND ", chaves.Select(p => $"{p.Name} = @{p.Name}"));
 
@@ -46,14 +47,13 @@ namespace DAL.Repositorio.Base
 
         public T insert(T entidade)
         {
-            PropertyInfo[] colunas = typeof(T).GetProperties();
             string sql = $"INSERT INTO {tabela} ({string.Join(", ", colunas.Select(p => p.Name))}) VALUES ({string.Join(", ", colunas.Select(p => "@" + p.Name))}) RETURNING *";
             return executa((conexao, transacao) => conexao.QuerySingle<T>(sql, entidade, transacao));
         }
 
         public void update(T entidade)
         {
-            string valores = string.Join(", ", typeof(T).GetProperties().Except(chaves).Select(p => $"{p.Name} = @{p.Name}"));
+            string valores = string.Join(", ", colunas.Except(chaves).Select(p => $"{p.Name} = @{p.Name}"));
             executa((conexao, transacao) => conexao.Execute($"UPDATE {tabela} SET {valores} WHERE {condicaoChave}", entidade, transacao));
         }
 
