@@ -102,6 +102,27 @@ namespace Testes
         }
 
         [Fact]
+        public void ReiniciadoAposParadaForcadaNaoAdiantaUmHorarioEmRecuperacao()
+        {
+            // The catch-up of three slots outlasts the loop's first wake, which a schedule due in
+            // a few seconds brings.
+            var (lento, _) = Banco.novoDocumento("SELECT (SELECT 1 FROM pg_sleep(3)) AS espera");
+            var (rapido, _) = Banco.novoDocumento("SELECT 1 AS um");
+            DateTime slot = Banco.slotPassado();
+            Horario atrasado = novoHorario(lento, slot.TimeOfDay, slot.AddDays(-3));
+            novoHorario(rapido, DateTime.Now.AddSeconds(5).TimeOfDay, null);
+
+            GerenciadorDeHorario.current.ForceStop();
+            new Thread(GerenciadorDeHorario.current.Start) { IsBackground = true }.Start();
+            Horario emExecucao = null;
+            Assert.True(SpinWait.SpinUntil(() => (emExecucao = GerenciadorDeHorario.current.horarioEmExecucao().FirstOrDefault(h => h.id == atrasado.id)) != null, TimeSpan.FromSeconds(10)));
+            DateTime proximo = emExecucao.dataHora;
+            Assert.True(SpinWait.SpinUntil(() => emExecucao.dataHoraNaoExecutado.Count == 0, TimeSpan.FromSeconds(30)));
+            GerenciadorDeHorario.current.Stop();
+            Assert.Equal(proximo, emExecucao.dataHora);
+        }
+
+        [Fact]
         public void RecargaDosHorariosEInteiraQuandoAlgoMudou()
         {
             var (documento, _) = Banco.novoDocumento("SELECT 1 AS um");

@@ -142,9 +142,9 @@ namespace RaldeNor
         public void Start()
         {
             Logger.Logger.debug(ToString(), $"{_horario.Count}, {_stoped}, {_forceStoped}".ToString(), "");
-            // Returns at once while already running with schedules, or after a forced stop. After
-            // ForceStop, Start keeps returning because _forceStoped is only reset past this check.
-            if ((_horario.Count > 0 && !_stoped) || _forceStoped)
+            // Returns at once while already running with schedules, or while a forced stop waits
+            // for its jobs. Once stopped, it starts again.
+            if ((_horario.Count > 0 && !_stoped) || (_forceStoped && !_stoped))
                 return;
             try
             {
@@ -218,9 +218,8 @@ namespace RaldeNor
                     {
                         foreach (Horario horario in newHorarioArret.OrderBy(x => x.dataHora))
                         {
-                            // Comparison is to the minute. Schedules with pending missed runs also
-                            // go through Executar, which restarts their catch-up.
-                            if (DateTime.Now.AddSeconds(-DateTime.Now.Second) >= horario.dataHora.AddSeconds(-horario.dataHora.Second) || horario.dataHoraNaoExecutado.Count > 0)
+                            // Comparison is to the minute.
+                            if (DateTime.Now.AddSeconds(-DateTime.Now.Second) >= horario.dataHora.AddSeconds(-horario.dataHora.Second))
                             {
                                 // A forced stop abandons the remaining due schedules of this pass.
                                 // Jobs already running are not interrupted.
