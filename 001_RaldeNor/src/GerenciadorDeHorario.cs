@@ -266,10 +266,11 @@ namespace RaldeNor
             try
             {
                 // GeraProximoIntervaloHorario fills dataHoraNaoExecutado with missed runs, which
-                // this method then replays in the background without task counting.
+                // this method then replays in the background, counted so that Stop waits for it.
                 horario.GeraProximoIntervaloHorario();
                 if (horario.dataHoraNaoExecutado.Count > 0)
                 {
+                    AddTask();
                     Task.Factory.StartNew(() =>
                     {
                         ExecutaHorario executaHorario = new ExecutaHorario();
@@ -279,9 +280,9 @@ namespace RaldeNor
                             Horario clonedhorario = consultaHorario.DeepCopy();
                             executaHorario.Executar(clonedhorario, true);
                         }
-                        // Clearing the list after the replay stops the main loop from treating the
-                        // schedule as having pending catch-up.
+                        // Clearing the list after the replay marks the schedule's catch-up as done.
                         horario.dataHoraNaoExecutado = new List<Horario>();
+                        RemoveTask();
                     });
                 }
             }
