@@ -161,8 +161,9 @@ namespace RaldeNor
                     // compares against 10:05:00.
                     if (novaBuscaHorario <= DateTime.Now.AddSeconds(-DateTime.Now.Second))
                     {
-                        // apartirDe is null on the first pass, which loads every schedule. Later
-                        // passes reload every row, but only when one changed within the last 20 minutes.
+                        // apartirDe is null until schedules are held, so those passes load every
+                        // schedule. Later passes reload every row, but only when one changed within
+                        // the last 20 minutes.
                         horarioAlterados = BuscaHorarios(apartirDe);
                         if (horarioAlterados.Count > 0)
                         {
@@ -194,7 +195,7 @@ namespace RaldeNor
                         // TempoVerificacaoAlteracaoHorario. A non-numeric value throws, which ends
                         // the loop and clears the list.
                         novaBuscaHorario = DateTime.Now.AddMinutes(int.Parse(Logger.Logger.buscaParametro("TempoVerificacaoAlteracaoHorario"))).AddSeconds(-DateTime.Now.Second);
-                        apartirDe = DateTime.Now.AddMinutes(-20);
+                        apartirDe = _horario.Count > 0 ? DateTime.Now.AddMinutes(-20) : (DateTime?)null;
                     }
                     Horario[] newHorarioArret = new Horario[_horario.Count];
                     _horario.CopyTo(newHorarioArret);
@@ -365,7 +366,7 @@ namespace RaldeNor
         }
 
         /// <summary>
-        /// A conversion failure keeps the rows already converted and drops the rest.
+        /// A conversion failure returns an empty list, which the loop treats as "no changes".
         /// </summary>
         private List<Horario> ConvertDadosTabelaToAgendamento(List<ExportacaoDocumentoHorario> exportacaoDocumentoHorarioList)
         {
@@ -381,6 +382,7 @@ namespace RaldeNor
                 }
             }catch(Exception e)
             {
+                horario = new List<Horario>();
                 Logger.Logger.error(ToString(), e);
             }
             return horario;
