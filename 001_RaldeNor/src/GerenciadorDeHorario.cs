@@ -144,7 +144,7 @@ namespace RaldeNor
             Logger.Logger.debug(ToString(), $"{_horario.Count}, {_stoped}, {_forceStoped}".ToString(), "");
             // Returns at once while already running with schedules, or while a forced stop waits
             // for its jobs. Once stopped, it starts again.
-            if ((_horario.Count > 0 && !_stoped) || (_forceStoped && !_stoped))
+            if ((_horario.Count > 0 || _forceStoped) && !_stoped)
                 return;
             try
             {
