@@ -25,7 +25,7 @@ namespace DAL.Repositorio
         /// </summary>
         public Model.FuncaoSchema.Ixlanor.ProgramacaoEntregaProcessarImportacao programacaoEntregaProcessarImportacao(int tipoIntegracao, int codigoUsuario, int tipoInclusao, int grupo, int empresa, int filial, int unidade, int? sequencia, string vpc, string railHead, string shipmentNumber, string ediControlNo, string carrier, string Quote, string salesOrder, string identificacaoIntercambio, string razaoSocialRemetente, string pcPaisRemetente, string ufRemetente, string cidadeRemetente, string enderecoRemetente, string cepRemetente, string identificationCodeRemetente, string dataPrazoInicial, string dataPrazoFinal, string interchangeIdCliente, string interchangeIdTransportadora, string material, string materialDescription, string destinationCode, string destinationCity, string destinationState, string destinationName, string serialNumber, string vehicle, string vehicleName, string vehicleType, string accessory)
         {
-            ProgramacaoEntregaProcessarImportacao capturaDadosErro = null;
+            ProgramacaoEntregaProcessarImportacao retorno = null;
             // Builds a readable argument list for the debug log; it is only logged, while the call
             // itself is made through the function object below.
             StringBuilder log = new StringBuilder();
@@ -77,13 +77,13 @@ namespace DAL.Repositorio
             {
                 // Argument order must match the function object's constructor; the log above lists
                 // them in the same order and should be kept in step.
-                capturaDadosErro = executaFuncao(new DAL.Repositorio.FuncaoSchema.Ixlanor.ProgramacaoEntregaProcessarImportacao(tipoIntegracao, codigoUsuario, tipoInclusao, grupo, empresa, filial, unidade, sequencia, vpc, railHead, shipmentNumber, ediControlNo, carrier, Quote, salesOrder, identificacaoIntercambio, razaoSocialRemetente, pcPaisRemetente, ufRemetente, cidadeRemetente, enderecoRemetente, cepRemetente, identificationCodeRemetente, dataPrazoInicial, dataPrazoFinal, interchangeIdCliente, interchangeIdTransportadora, material, materialDescription, destinationCode, destinationCity, destinationState, destinationName, serialNumber, vehicle, vehicleName, vehicleType, accessory)).FirstOrDefault();
+                retorno = executaFuncao(new DAL.Repositorio.FuncaoSchema.Ixlanor.ProgramacaoEntregaProcessarImportacao(tipoIntegracao, codigoUsuario, tipoInclusao, grupo, empresa, filial, unidade, sequencia, vpc, railHead, shipmentNumber, ediControlNo, carrier, Quote, salesOrder, identificacaoIntercambio, razaoSocialRemetente, pcPaisRemetente, ufRemetente, cidadeRemetente, enderecoRemetente, cepRemetente, identificationCodeRemetente, dataPrazoInicial, dataPrazoFinal, interchangeIdCliente, interchangeIdTransportadora, material, materialDescription, destinationCode, destinationCity, destinationState, destinationName, serialNumber, vehicle, vehicleName, vehicleType, accessory)).FirstOrDefault();
             }
             catch (Exception ex)
             {
                 Logger.Logger.error(ToString(), ex);
             }
-            return capturaDadosErro;
+            return retorno;
         }
     }
 }

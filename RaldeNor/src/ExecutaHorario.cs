@@ -22,11 +22,11 @@ namespace RaldeNor
                 {
                     if(exportacaoDocumentoHorario.ativoInativo == 1)
                     {
-                        Model.ExportacaoDocumento exportacaTipos = new BLL.ExportacaoDocumento().Busca(exportacaoDocumentoHorario.idExportacaoDocumento_id);
+                        Model.ExportacaoDocumento exportacaoDocumento = new BLL.ExportacaoDocumento().Busca(exportacaoDocumentoHorario.idExportacaoDocumento_id);
                         ExecutaExportacao execucaoDocumento = new ExecutaExportacao();
                         // horario.dataHora is passed as the reference time, so catch-up copies
                         // export for their own missed slot.
-                        execucaoDocumento.Executar(horario, exportacaTipos, exportacaoDocumentoHorario, ishorarioNaoExecutado, horario.dataHora);
+                        execucaoDocumento.Executar(horario, exportacaoDocumento, exportacaoDocumentoHorario, ishorarioNaoExecutado, horario.dataHora);
                     }
                     else
                     {

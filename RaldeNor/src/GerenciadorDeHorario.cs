@@ -98,9 +98,9 @@ namespace RaldeNor
             {
                 // The list is iterated through a copy because removeHorarioExecucao changes
                 // _horario during the loop.
-                Horario[] _horarioCopiado = new Horario[_horario.Count];
-                _horario.CopyTo(_horarioCopiado);
-                foreach (Horario horario in _horarioCopiado)
+                Horario[] horarioCopiado = new Horario[_horario.Count];
+                _horario.CopyTo(horarioCopiado);
+                foreach (Horario horario in horarioCopiado)
                 {
                     if (!horarios.Contains(horarios.Where(hora => hora.id == horario.id).FirstOrDefault()))
                     {
@@ -197,17 +197,17 @@ namespace RaldeNor
                         novaBuscaHorario = DateTime.Now.AddMinutes(int.Parse(Logger.Logger.buscaParametro("TempoVerificacaoAlteracaoHorario"))).AddSeconds(-DateTime.Now.Second);
                         apartirDe = _horario.Count > 0 ? DateTime.Now.AddMinutes(-20) : (DateTime?)null;
                     }
-                    Horario[] newHorarioArret = new Horario[_horario.Count];
-                    _horario.CopyTo(newHorarioArret);
+                    Horario[] horarioCopiado = new Horario[_horario.Count];
+                    _horario.CopyTo(horarioCopiado);
                     TimeSpan timeSpan = novaBuscaHorario.Subtract(DateTime.Now);
-                    if (newHorarioArret.Count() > 0)
+                    if (horarioCopiado.Count() > 0)
                     {
                         // The loop sleeps until the earlier of the next due schedule or the next
                         // reload. Overdue times give a negative span, and the sleep is then
                         // skipped.
                         timeSpan =
-                            newHorarioArret.Min(x => x.dataHora).Subtract(DateTime.Now) < novaBuscaHorario.Subtract(DateTime.Now) ?
-                                newHorarioArret.Min(x => x.dataHora).Subtract(DateTime.Now) :
+                            horarioCopiado.Min(x => x.dataHora).Subtract(DateTime.Now) < novaBuscaHorario.Subtract(DateTime.Now) ?
+                                horarioCopiado.Min(x => x.dataHora).Subtract(DateTime.Now) :
                                 novaBuscaHorario.Subtract(DateTime.Now);
 
                     }
@@ -215,9 +215,9 @@ namespace RaldeNor
                     {
                         Thread.Sleep(timeSpan);
                     }
-                    if (newHorarioArret.Count() > 0)
+                    if (horarioCopiado.Count() > 0)
                     {
-                        foreach (Horario horario in newHorarioArret.OrderBy(x => x.dataHora))
+                        foreach (Horario horario in horarioCopiado.OrderBy(x => x.dataHora))
                         {
                             // Comparison is to the minute.
                             if (DateTime.Now.AddSeconds(-DateTime.Now.Second) >= horario.dataHora.AddSeconds(-horario.dataHora.Second))
@@ -276,9 +276,9 @@ namespace RaldeNor
                     {
                         ExecutaHorario executaHorario = new ExecutaHorario();
                         // Each missed slot runs once, in time order.
-                        foreach (Horario consultaHorario in horario.dataHoraNaoExecutado.OrderBy(x => x.dataHora))
+                        foreach (Horario horarioNaoExecutado in horario.dataHoraNaoExecutado.OrderBy(x => x.dataHora))
                         {
-                            Horario clonedhorario = consultaHorario.DeepCopy();
+                            Horario clonedhorario = horarioNaoExecutado.DeepCopy();
                             executaHorario.Executar(clonedhorario, true);
                         }
                         // Clearing the list after the replay marks the schedule's catch-up as done.
