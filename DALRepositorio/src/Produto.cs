@@ -41,7 +41,7 @@ namespace DAL.Repositorio
 
             if (retorno != null)
             {
-                return retorno.ToString();
+                return retorno;
             }
             else
             {

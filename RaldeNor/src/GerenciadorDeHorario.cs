@@ -141,7 +141,7 @@ namespace RaldeNor
 
         public void Start()
         {
-            Logger.Logger.debug(ToString(), $"{_horario.Count}, {_stoped}, {_forceStoped}".ToString(), "");
+            Logger.Logger.debug(ToString(), $"{_horario.Count}, {_stoped}, {_forceStoped}", "");
             // Returns at once while already running with schedules, or while a forced stop waits
             // for its jobs. Once stopped, it starts again.
             if ((_horario.Count > 0 || _forceStoped) && !_stoped)
@@ -181,7 +181,7 @@ namespace RaldeNor
                             // held are re-added. They are removed first so their next run is
                             // recomputed.
                             List<Horario> horariosParaAlterar = horarioAlterados.Where(x => (x.dataAltercao > dataVerificacao || x.dataInclusao > dataVerificacao) && x.ativoInativo == 1).ToList();
-                            if (horariosParaAlterar?.Count > 0)
+                            if (horariosParaAlterar.Count > 0)
                             {
                                 Logger.Logger.debug(ToString(), "Alterando e Incluindo Horarios novos", null);
                                 foreach (Horario horarioAlterar in horariosParaAlterar)
@@ -195,7 +195,7 @@ namespace RaldeNor
                         // TempoVerificacaoAlteracaoHorario. A non-numeric value throws, which ends
                         // the loop and clears the list.
                         novaBuscaHorario = DateTime.Now.AddMinutes(int.Parse(Logger.Logger.buscaParametro("TempoVerificacaoAlteracaoHorario"))).AddSeconds(-DateTime.Now.Second);
-                        apartirDe = _horario.Count > 0 ? DateTime.Now.AddMinutes(-20) : (DateTime?)null;
+                        apartirDe = _horario.Count > 0 ? DateTime.Now.AddMinutes(-20) : null;
                     }
                     Horario[] horarioCopiado = new Horario[_horario.Count];
                     _horario.CopyTo(horarioCopiado);
@@ -353,7 +353,7 @@ namespace RaldeNor
             List<Horario> horario = new List<Horario>();
             try
             {
-                Logger.Logger.debug(ToString(), $"Buscando os Horarios {DateTime.Now.ToString()}", "");
+                Logger.Logger.debug(ToString(), $"Buscando os Horarios {DateTime.Now}", "");
                 List<ExportacaoDocumentoHorario> exportacaoDocumentoHorarioList = new BLL.ExportacaoDocumentoHorario()
                                                                                 .buscaHorarios(apartirDe);
                 horario = ConvertDadosTabelaToAgendamento(exportacaoDocumentoHorarioList);
